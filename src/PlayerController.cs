@@ -56,6 +56,7 @@ public class PlayerController : MonoBehaviour
         // Holding Left Shift freezes walking, but Q and E still turn the projection.
         if (Input.GetKey(KeyCode.LeftShift))
         {
+            MoveShipRotation();
         }
         else
         {
