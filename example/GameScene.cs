@@ -3,9 +3,7 @@ using UnityEngine.AI;
 using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 
-/// <summary>
-/// The game scene, built in code where the engine would load it. Objects have no look: art is left blank.
-/// </summary>
+// The game scene, built in code where the engine would load it. Objects have no look: art is left blank.
 public static class GameScene
 {
     public static GameObject player;

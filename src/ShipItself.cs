@@ -1,9 +1,7 @@
 using UnityEngine;
 
-/// <summary>
-/// The body of a module. Its first collision after the drop is its landing: the ground or another
-/// module sets off ShipEffect, anything else breaks it into debris.
-/// </summary>
+// The body of a module. Its first collision after the drop is its landing: the ground or another
+// module sets off ShipEffect, anything else breaks it into debris.
 public class ShipItself : MonoBehaviour
 {
     protected SoundManager soundManager;

@@ -1,9 +1,7 @@
 using UnityEngine;
 
-/// <summary>
-/// Root of a module: the body waits as a child of a preview spawnpoint until DropShip lets it fall, and
-/// projectTransform carries the Projectors that show its footprint on the ground.
-/// </summary>
+// Root of a module: its body waits at a preview spawnpoint until DropShip lets it fall, and
+// projectTransform carries the Projectors that show its footprint on the ground.
 public class ShipObject : MonoBehaviour
 {
     public string shipName;

@@ -9,9 +9,7 @@ public class TimerCircle : MonoBehaviour
         fullScale = transform.localScale;
     }
 
-    /// <summary>
-    /// The ring shrinks from its full size at 0 to nothing at 1, the fraction of the countdown gone.
-    /// </summary>
+    // The ring shrinks from its full size at 0 to nothing at 1, the fraction of the countdown gone.
     public void UpdateProjector(float fraction)
     {
         transform.localScale = fullScale * (1 - fraction);
