@@ -118,7 +118,7 @@ public class PlayerController : MonoBehaviour
 
         navMeshAgent.Move(direction);
         // The destination is set to the moved position so the agent holds where it was pushed.
-        navMeshAgent.SetDestination(transform.position + direction);
+        navMeshAgent.SetDestination(transform.position);
 
     }
 

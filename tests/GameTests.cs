@@ -74,7 +74,7 @@ public class GameTests
         Transform player = GameScene.player.transform;
         ParticleSystem dust = GameScene.player.GetComponent<ParticleSystem>();
         Run(0.5f, KeyCode.W);
-        Assert.True(player.position.z > 1);
+        Assert.InRange(player.position.z, 0.9f, 1.1f);
         Assert.True(dust.isEmitting);
         Run(0.24f);
         Assert.True(dust.isEmitting);
