@@ -109,8 +109,7 @@ public class BrokenCube : MonoBehaviour
                 newParticleSystem.transform.position = contact.point;
 
                 //Change the particle value
-                var particleSysteam = newParticleSystem.GetComponent<ParticleSystem>();
-                var system = particleSysteam.main;
+                var system = newParticleSystem.GetComponent<ParticleSystem>().main;
                 // Particle start speed follows impact speed clamped to 0.1–1. For example, a 4 m/s
                 // hit gives 1.
                 system.startSpeed = Mathf.Clamp(other.relativeVelocity.magnitude, 0.1f, 1.0f);

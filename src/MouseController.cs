@@ -42,8 +42,7 @@ public class MouseController : MonoBehaviour
                 else
                 {
                     Vector3 direction = hit.point - transform.position;
-                    Vector3 newRange = transform.position + direction.normalized * maxDistanceFromPlayer;
-                    dropPosition = newRange;
+                    dropPosition = transform.position + direction.normalized * maxDistanceFromPlayer;
                 }
 
                 // The projection hangs 30 units above the ground, the same height at which modules
