@@ -105,9 +105,6 @@ public class ScoreManager : MonoBehaviour
             Debug.Log("You Lose");
         }
 
-        float diffrence = highestNumber - lowestNumber;
-        float midpoint = lowestNumber + (diffrence / 2);
-
         // This reduces to count divided by the largest count. For example, dogs 2, food 4 and
         // factories 8 give 0.25, 0.5 and 1.
         dogBar.fillAmount = (highestNumber - (highestNumber - (float)dogCount)) / highestNumber;
